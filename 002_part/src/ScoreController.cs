@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class ScoreController : MonoBehaviour {
+	
+	public int scoreMultiplier;
+	private int currentScore;
+	public TextMesh gainedScoreText;
+	
+	private TextMesh textMesh;
+	
+	public void  Awake (){
+		textMesh = (TextMesh)gameObject.GetComponent(typeof(TextMesh) );
+	}
+	
+	
+	public void  AddScore ( int amount  ){
+		// A multiplier of 0 counts as 1 for the total, so a save still scores.
+		if(scoreMultiplier != 0)
+		{
+			currentScore += amount * scoreMultiplier;
+		}else{
+			currentScore += amount;
+		}
+		textMesh.text = currentScore.ToString();
+		int score = amount * scoreMultiplier;
+		
+		// E.g. 50 at x4 shows "+200 ( x4 )".
+		gainedScoreText.text = "+" + score.ToString() + " ( x" + scoreMultiplier.ToString()+ " )";
+	}
+	
+	public int GetScore(){
+	 return currentScore;	
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class chartboostshowingame : MonoBehaviour
+{
+	public void Awake()
+    {
+    }
+	
+	public void Start()
+	{
+	}
+}
