@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class Game_escape : MonoBehaviour {
 
+    private bool check;
+
     public Game_escape()
     {
         this.check = true;
