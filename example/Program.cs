@@ -1,4 +1,4 @@
-// Does the Unity host's part: builds the two levels, runs the frames and feeds them the touches and keys typed on standard input.
+// The Unity host's part: builds the levels, runs the frames and feeds them the touches and keys typed in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,7 +33,7 @@ public static class Program
 					Time.Run(float.Parse(w[1]));
 					break;
 				case "show":
-					Show(w[1]);
+					Show(line.Trim().Substring(5));
 					break;
 			}
 		}
@@ -115,7 +115,7 @@ public static class Program
 		cam.AddComponent<CameraShake>();
 		cam.AddComponent<iPhoneDeviceSettings>();
 		cam.AddComponent<Game_escape>();
-		Make("FadeIn", cam, 0, 0, 0.5f).AddComponent<Renderer>();
+		Make("FadeIn", cam, 0, 0, 0.5f);
 		Animation intro = cam.AddComponent<Animation>();
 		intro.clip = Clip(intro, "animMainMenuCamera", 14, WrapMode.Once, Event(0.5f, "StartMusic"), Event(2, "AnimateLogo"), Event(4, "PulseLogo"),
 			Event(5, "AnimatePlayButton"), Event(6, "AnimateOptionsButton"), Event(7, "AnimateGameCenterButton"), Event(8, "DestroyFadeInPlane"));
@@ -207,7 +207,7 @@ public static class Program
 		controls.gloveRight = Make("Glove", gloves, 0.3f, 0, 0, 0.6f, 0.6f, 1).transform;
 		controls.gloveLeft.gameObject.AddComponent<Animation>();
 		controls.gloveRight.gameObject.AddComponent<Animation>();
-		controls.glovesTarget = Make("GlovesTarget", null, 0, -3, 0).transform;
+		controls.glovesTarget = Make("GlovesTarget", null, 0, 1.4f, 1).transform;
 		Make("Goal", null, 0, 0, 3, 4.8f, 3.2f, 1);
 		Make("Out", null, 0, 0, 1.7f, 100, 100, 1).collider.isTrigger = true;
 		Make("Ground", null, 0, -2.5f, 15, 20, 1, 40);

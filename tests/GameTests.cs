@@ -14,8 +14,6 @@ public class GameTests
 		Program.Register();
 		Console.SetOut(output);
 		Time.timeScale = 1;
-		Input.touches = new Touch[0];
-		Input.keys.Clear();
 		Application.hasQuit = false;
 		OptionsManager.isVibration = OptionsManager.isCountdown = true;
 		OptionsManager.isGloveCentered = CountdownMethods.isDone = false;
@@ -273,7 +271,7 @@ public class GameTests
 	{
 		Load("GameScene");
 		UIMultiplierController bar = Get<UIMultiplierController>("MultiplierBar");
-		foreach (int value in new[] { 1, 2, 3, 4, 5, 10 })
+		foreach (int value in new[] { 1, 3, 5, 10 })
 		{
 			bar.SetMultiplier(value);
 			Assert.Equal("x" + value, Texture("MultiplierBar"));

@@ -157,8 +157,16 @@ namespace UnityEngine
 			if (m == null)
 				return;
 			ParameterInfo[] p = m.GetParameters();
-			if (m.Invoke(this, p.Length == 0 ? null : new[] { argument(p[0].ParameterType) }) is IEnumerator routine)
-				StartCoroutine(routine);
+			try
+			{
+				if (m.Invoke(this, p.Length == 0 ? null : new[] { argument(p[0].ParameterType) }) is IEnumerator routine)
+					StartCoroutine(routine);
+			}
+			catch (TargetInvocationException e)
+			{
+				// As in Unity, the exception is logged and the game goes on.
+				Debug.Log(e.InnerException.GetType().Name + " in " + method + ": " + e.InnerException.Message);
+			}
 		}
 	}
 
