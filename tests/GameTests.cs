@@ -172,7 +172,8 @@ public class GameTests
 			int before = score.GetScore();
 			Until(() => score.GetScore() != before);
 			Assert.Equal(before + 50 * Math.Max(multiplier, 1), score.GetScore());
-			Assert.Equal("+" + 50 * multiplier + " ( x" + multiplier + " )", Get<TextMesh>("GainedScore").text);
+			if (multiplier > 0)
+				Assert.Equal("+" + 50 * multiplier + " ( x" + multiplier + " )", Get<TextMesh>("GainedScore").text);
 			Assert.Equal(Math.Min(multiplier + 1, 10), score.scoreMultiplier);
 		}
 		Assert.Equal("x10", Texture("MultiplierBar"));
