@@ -104,8 +104,9 @@ namespace UnityEngine
 					var point = new Vector3();
 					for (int i = 0; i < 3; i++)
 						point[i] = Math.Clamp(before[i], other.transform.position[i] - other.size[i] / 2, other.transform.position[i] + other.size[i] / 2);
-					Send(own, "OnCollisionEnter", new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } });
-					Send(other, "OnCollisionEnter", new Collision { collider = own, contacts = new[] { new ContactPoint { point = point } } });
+					var contacts = new[] { new ContactPoint { point = point } };
+					Send(own, "OnCollisionEnter", new Collision { collider = other, contacts = contacts });
+					Send(other, "OnCollisionEnter", new Collision { collider = own, contacts = contacts });
 					body.transform.position = before;
 					body.velocity[axis] = -body.velocity[axis];
 				}
@@ -261,17 +262,15 @@ namespace UnityEngine
 				foreach (AnimationEvent e in s.clip.events.Where(e => e.time >= s.eventsDone && e.time < end).ToList())
 					foreach (MonoBehaviour m in gameObject.components.OfType<MonoBehaviour>().ToList())
 						m.Send(e.functionName, type => type == typeof(int) ? e.intParameter : e.objectReferenceParameter);
-				s.eventsDone = 0;
+				s.eventsDone = end;
 				if (playing != s || s.time < s.length)
-				{
-					s.eventsDone = end;
 					return;
-				}
 				if (s.clip.wrapMode != WrapMode.Loop || s.length <= 0)
 				{
 					playing = null;
 					return;
 				}
+				s.eventsDone = 0;
 			}
 		}
 	}
