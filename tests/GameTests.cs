@@ -176,7 +176,7 @@ public class GameTests
 				Assert.Equal("+" + 50 * multiplier + " ( x" + multiplier + " )", Get<TextMesh>("GainedScore").text);
 			Assert.Equal(Math.Min(multiplier + 1, 10), score.scoreMultiplier);
 		}
-		Assert.Equal("x10", Texture("MultiplierBar"));
+		Assert.Equal("x1", Texture("MultiplierBar"));
 		Assert.Equal(3, Count("Glove plays animGloveWobble"));
 	}
 
@@ -281,9 +281,11 @@ public class GameTests
 		Assert.Equal("x10", Texture("MultiplierBar"));
 		bar.SetMultiplier(2);
 		bar.AddMultiplier(1);
-		Assert.Equal("x4", Texture("MultiplierBar"));
+		Assert.Equal("x3", Texture("MultiplierBar"));
 		bar.RemoveMultiplier(2);
-		Assert.Equal("x2", Texture("MultiplierBar"));
+		Assert.Equal("x1", Texture("MultiplierBar"));
+		bar.AddMultiplier(9);
+		Assert.Equal("x10", Texture("MultiplierBar"));
 	}
 
 	[Fact]

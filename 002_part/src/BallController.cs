@@ -64,14 +64,14 @@ public class BallController : MonoBehaviour {
 			// Scores with the current multiplier, e.g. x3 gives 150, before it is raised.
 			scoreControllerScript.AddScore(50);
 			
-			//update ui references
-			multiplierUIScript.SetMultiplier(scoreControllerScript.scoreMultiplier);
-			
 			//update the multiplier
 			if(scoreControllerScript.scoreMultiplier < 10)
 			{
 				scoreControllerScript.scoreMultiplier += 1;
 			}
+			
+			//update ui references
+			multiplierUIScript.SetMultiplier(scoreControllerScript.scoreMultiplier);
 			
 			savedCounter = Time.time;
 		}

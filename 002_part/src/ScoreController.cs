@@ -14,7 +14,7 @@ public class ScoreController : MonoBehaviour {
 	
 	
 	public void  AddScore ( int amount  ){
-		// A multiplier of 0 counts as 1 for the total, so a save still scores.
+		// A multiplier of 0 counts as 1, so a save still scores.
 		if(scoreMultiplier != 0)
 		{
 			currentScore += amount * scoreMultiplier;
@@ -22,7 +22,7 @@ public class ScoreController : MonoBehaviour {
 			currentScore += amount;
 		}
 		textMesh.text = currentScore.ToString();
-		int score = amount * scoreMultiplier;
+		int score = scoreMultiplier != 0 ? amount * scoreMultiplier : amount;
 		
 		// E.g. 50 at x4 shows "+200 ( x4 )".
 		gainedScoreText.text = "+" + score.ToString() + " ( x" + scoreMultiplier.ToString()+ " )";

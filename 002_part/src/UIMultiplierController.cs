@@ -46,8 +46,7 @@ public class UIMultiplierController : MonoBehaviour {
 	public void  RemoveMultiplier ( int amount  ){
 		
 		currentMultiplier -= amount;
-		// Add and Remove use the value directly as the index, unlike SetMultiplier.
-		multiplierUI.renderer.material.mainTexture = multiplierTextures[currentMultiplier];
+		SetMultiplier(currentMultiplier);
 		
 		
 	}
@@ -55,7 +54,7 @@ public class UIMultiplierController : MonoBehaviour {
 	public void  AddMultiplier ( int amount  ){
 		
 		currentMultiplier += amount;
-		multiplierUI.renderer.material.mainTexture = multiplierTextures[currentMultiplier];
+		SetMultiplier(currentMultiplier);
 		
 	}
 	
