@@ -8,6 +8,6 @@ public class iPhoneDeviceSettings : MonoBehaviour {
  		Screen.autorotateToPortraitUpsideDown = false;
  		Screen.autorotateToLandscapeLeft = false;
  		Screen.autorotateToLandscapeRight = false;
- 		Screen.sleepTimeout = -1; //never sleep
+ 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
  	}
 }

@@ -162,6 +162,11 @@ namespace UnityEngine
 		public static int sleepTimeout = -2, width = 480, height = 320;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Handheld
 	{
 		public static void Vibrate() { Debug.Log("vibration"); }
