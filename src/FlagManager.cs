@@ -8,7 +8,7 @@ public class FlagManager : MonoBehaviour {
 	/// <summary>
 	/// One frame index shared by all flags, so every flag shows the same frame.
 	/// </summary>
-	private int i;
+	private int frameIndex;
 	private float animationCounter;
 	
 	private GameObject[] flags;
@@ -25,7 +25,7 @@ public class FlagManager : MonoBehaviour {
 		if(Time.time > animationCounter+animationDelay)
 		{
 			UpdateFlagAnimation();
-			i++;
+			frameIndex++;
 			animationCounter = Time.time;
 		}
 	}
@@ -33,12 +33,12 @@ public class FlagManager : MonoBehaviour {
 	public void UpdateFlagAnimation()
 	{
 		foreach (GameObject go in flags) {
-			if(i >= flagTextures.Length) 
+			if(frameIndex >= flagTextures.Length) 
 			{
-				i = 0;
+				frameIndex = 0;
 			}
 		  // sharedMaterial changes every renderer that uses this material.
-		  go.renderer.sharedMaterial.mainTexture = flagTextures[i];
+		  go.renderer.sharedMaterial.mainTexture = flagTextures[frameIndex];
 		}
 	}
 }
