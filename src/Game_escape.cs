@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Game_escape : MonoBehaviour {
+public class Game_escape : MonoBehaviour {
 
     private bool check;
 
