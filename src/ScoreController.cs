@@ -15,14 +15,9 @@ public class ScoreController : MonoBehaviour {
 	
 	public void  AddScore ( int amount  ){
 		// A multiplier of 0 counts as 1, so a save still scores.
-		if(scoreMultiplier != 0)
-		{
-			currentScore += amount * scoreMultiplier;
-		}else{
-			currentScore += amount;
-		}
-		textMesh.text = currentScore.ToString();
 		int score = scoreMultiplier != 0 ? amount * scoreMultiplier : amount;
+		currentScore += score;
+		textMesh.text = currentScore.ToString();
 		
 		// E.g. 50 at x4 shows "+200 ( x4 )".
 		gainedScoreText.text = "+" + score.ToString() + " ( x" + scoreMultiplier.ToString()+ " )";
